@@ -1,0 +1,4 @@
+/// <summary>
+/// Parameterless callback; handlers receive no detail about which level cleared.
+/// </summary>
+public delegate void LevelClearedDelegate();
