@@ -103,9 +103,9 @@ public class NorvitiaNetwork : MonoBehaviour
     {
         if (fileContents != string.Empty)
         {
-            fileContents = fileContents.Replace("\n\n", "\n");
             fileContents = fileContents.Replace("\r\n", "\n");
             fileContents = fileContents.Replace("\r", "\n");
+            fileContents = fileContents.Replace("\n\n", "\n");
             string[] contentsArr = fileContents.Split(new string[] { "\n" },StringSplitOptions.None);
             if (contentsArr.GetUpperBound(0) >= 3)
             {
@@ -113,7 +113,7 @@ public class NorvitiaNetwork : MonoBehaviour
                 string alreadyShown = PlayerPrefs.GetString (ALREADYSHOWN_KEY);
 
                 string fileKey = contentsArr[0].ToLower();
-                if (!alreadyShown.Contains(fileKey))
+                if (!(alreadyShown + "|").Contains("|" + fileKey + "|"))
                 {
                     openUrl = contentsArr[3];
                     ShowMessageBoxYesNo(contentsArr[1], contentsArr[2]);
@@ -152,6 +152,7 @@ public class NorvitiaNetwork : MonoBehaviour
                     }
 
                     finished = true;
+                    downloadingFile.Dispose();
                     downloadingFile = null;
                 }
             }

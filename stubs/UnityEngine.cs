@@ -88,7 +88,7 @@ namespace UnityEngine
 	}
 
 	// Downloads for real, through the proxy that http_proxy names.
-	public class WWW
+	public class WWW : IDisposable
 	{
 		public volatile bool isDone;
 		public string error;
@@ -114,6 +114,11 @@ namespace UnityEngine
 				}
 				isDone = true;
 			});
+		}
+
+		public void Dispose()
+		{
+			text = null;
 		}
 	}
 
